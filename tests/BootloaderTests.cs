@@ -45,7 +45,7 @@ namespace IntegratedBootloader.Tests
 
         private static string HexFile(params string[] lines)
         {
-            string path = Path.GetTempFileName( ) + ".hex";
+            string path = Path.Combine(Path.GetTempPath( ), Guid.NewGuid( ).ToString("N") + ".hex");
             File.WriteAllLines(path, lines);
             return path;
         }

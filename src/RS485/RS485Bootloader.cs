@@ -104,10 +104,11 @@ namespace PH.Bootloader.RS485
             int lineNumber = 0;
             foreach(string line in File.ReadLines(path)) {
                 lineNumber++;
-                if(line.Trim( ).Length == 0) {
+                string text = line.Trim( );
+                if(text.Length == 0) {
                     continue;
                 }
-                byte[] record = ParseRecord(line.Trim( ));
+                byte[] record = ParseRecord(text);
                 if(record == null) {
                     return this.Fail(BootloadResult.ImageFileNotAppCode, "Line " + lineNumber + " is not an Intel HEX record");
                 }
