@@ -119,6 +119,7 @@ namespace IntegratedBootloader
             AbortBTN.Enabled = false;
             AppCodeBTN.Enabled = true;
             CanAgentChecker.Enabled = true;
+            ComOption.Enabled = true;
         }
 
         void ControlImageReadyUI( )
@@ -131,6 +132,7 @@ namespace IntegratedBootloader
             AbortBTN.Enabled = false;
             AppCodeBTN.Enabled = true;
             CanAgentChecker.Enabled = true;
+            ComOption.Enabled = true;
         }
 
         void ControlRunningUI( )
@@ -143,6 +145,8 @@ namespace IntegratedBootloader
             AbortBTN.Enabled = true;
             AppCodeBTN.Enabled = false;
             CanAgentChecker.Enabled = false;
+            // Opening the port list would close the port under the running procedure.
+            ComOption.Enabled = false;
         }
 
         /// <summary>
@@ -252,6 +256,7 @@ namespace IntegratedBootloader
                     HexFileText.Text = openFileDlg.FileName;
                     bootloader.ParseHexToMemory(targetDevice, openFileDlg.FileName);
                 }
+                openFileDlg.Dispose( );
             } else if(btnName.Equals("UploadBTN")) {
                 Billboard.AppendText("\r\n" + targetDevice.Name + " >>>>>>\r\n ");
                 ControlRunningUI( );
