@@ -8,7 +8,7 @@ namespace IntegratedBootloader
         private System.Windows.Forms.Panel CommState;
         private System.Windows.Forms.ComboBox DeviceNameOption;
         private System.Windows.Forms.Label label3;
-        private System.Windows.Forms.ComboBox DeviceTypeOtion;
+        private System.Windows.Forms.ComboBox DeviceTypeOption;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Panel panel3;
         private System.Windows.Forms.Button CheckBTN;
@@ -58,7 +58,7 @@ namespace IntegratedBootloader
             this.CheckBTN = new System.Windows.Forms.Button();
             this.DeviceNameOption = new System.Windows.Forms.ComboBox();
             this.label3 = new System.Windows.Forms.Label();
-            this.DeviceTypeOtion = new System.Windows.Forms.ComboBox();
+            this.DeviceTypeOption = new System.Windows.Forms.ComboBox();
             this.label2 = new System.Windows.Forms.Label();
             this.CommState = new System.Windows.Forms.Panel();
             this.ComOption = new System.Windows.Forms.ComboBox();
@@ -90,7 +90,7 @@ namespace IntegratedBootloader
             this.panel1.Controls.Add(this.CheckBTN);
             this.panel1.Controls.Add(this.DeviceNameOption);
             this.panel1.Controls.Add(this.label3);
-            this.panel1.Controls.Add(this.DeviceTypeOtion);
+            this.panel1.Controls.Add(this.DeviceTypeOption);
             this.panel1.Controls.Add(this.label2);
             this.panel1.Controls.Add(this.CommState);
             this.panel1.Controls.Add(this.ComOption);
@@ -191,15 +191,15 @@ namespace IntegratedBootloader
             this.label3.TabIndex = 22;
             this.label3.Text = "Device Name";
             // 
-            // DeviceTypeOtion
+            // DeviceTypeOption
             // 
-            this.DeviceTypeOtion.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.DeviceTypeOtion.Font = new System.Drawing.Font("Calibri", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.DeviceTypeOtion.FormattingEnabled = true;
-            this.DeviceTypeOtion.Location = new System.Drawing.Point(112, 23);
-            this.DeviceTypeOtion.Name = "DeviceTypeOtion";
-            this.DeviceTypeOtion.Size = new System.Drawing.Size(90, 27);
-            this.DeviceTypeOtion.TabIndex = 21;
+            this.DeviceTypeOption.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.DeviceTypeOption.Font = new System.Drawing.Font("Calibri", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.DeviceTypeOption.FormattingEnabled = true;
+            this.DeviceTypeOption.Location = new System.Drawing.Point(112, 23);
+            this.DeviceTypeOption.Name = "DeviceTypeOption";
+            this.DeviceTypeOption.Size = new System.Drawing.Size(90, 27);
+            this.DeviceTypeOption.TabIndex = 21;
             // 
             // label2
             // 

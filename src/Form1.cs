@@ -81,11 +81,11 @@ namespace IntegratedBootloader
             // Subscribed before the type handler so that filling the device list sets
             // targetDevice.
             this.DeviceNameOption.SelectedIndexChanged += new System.EventHandler(this.DeviceNameOption_SelectedIndexChanged);
-            this.DeviceTypeOtion.SelectedIndexChanged += new System.EventHandler(this.DeviceTypeOtion_SelectedIndexChanged);
-            this.DeviceTypeOtion.Items.AddRange(DeviceType.ListDeviceName.ToArray( ));
+            this.DeviceTypeOption.SelectedIndexChanged += new System.EventHandler(this.DeviceTypeOption_SelectedIndexChanged);
+            this.DeviceTypeOption.Items.AddRange(DeviceType.ListDeviceName.ToArray( ));
             // Fires the type handler, which sets deviceType before any port can be opened and
             // passed to the bootloader.
-            this.DeviceTypeOtion.SelectedIndex = 0;
+            this.DeviceTypeOption.SelectedIndex = 0;
 
             this.CheckBTN.Click += new System.EventHandler(this.Button_Click);
             this.BrowserBTN.Click += new System.EventHandler(this.Button_Click);
@@ -99,7 +99,7 @@ namespace IntegratedBootloader
 
         void ControlAllUI(bool enable)
         {
-            DeviceTypeOtion.Enabled = enable;
+            DeviceTypeOption.Enabled = enable;
             DeviceNameOption.Enabled = enable;
             CheckBTN.Enabled = enable;
             BrowserBTN.Enabled = enable;
@@ -111,7 +111,7 @@ namespace IntegratedBootloader
 
         void ControlIdleUI( )
         {
-            DeviceTypeOtion.Enabled = true;
+            DeviceTypeOption.Enabled = true;
             DeviceNameOption.Enabled = true;
             CheckBTN.Enabled = true;
             BrowserBTN.Enabled = true;
@@ -124,7 +124,7 @@ namespace IntegratedBootloader
 
         void ControlImageReadyUI( )
         {
-            DeviceTypeOtion.Enabled = true;
+            DeviceTypeOption.Enabled = true;
             DeviceNameOption.Enabled = true;
             CheckBTN.Enabled = true;
             BrowserBTN.Enabled = true;
@@ -137,7 +137,7 @@ namespace IntegratedBootloader
 
         void ControlRunningUI( )
         {
-            DeviceTypeOtion.Enabled = false;
+            DeviceTypeOption.Enabled = false;
             DeviceNameOption.Enabled = false;
             CheckBTN.Enabled = false;
             BrowserBTN.Enabled = false;
@@ -198,9 +198,9 @@ namespace IntegratedBootloader
             }
         }
 
-        void DeviceTypeOtion_SelectedIndexChanged(object sender, System.EventArgs e)
+        void DeviceTypeOption_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            deviceType = DeviceType.ParseByIndex(this.DeviceTypeOtion.SelectedIndex);
+            deviceType = DeviceType.ParseByIndex(this.DeviceTypeOption.SelectedIndex);
             // Upload stays disabled until an image is loaded for the new type.
             ControlIdleUI( );
 
