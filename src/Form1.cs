@@ -33,7 +33,7 @@ namespace IntegratedBootloader
             this.InitializeComponent();
 
             Control.CheckForIllegalCrossThreadCalls = false;
-            this.Text = this.Text + string.Format(" {0}{1}","V",Assembly.GetEntryAssembly( ).GetName( ).Version);
+            this.Text = this.Text + string.Format(" V{0}", Assembly.GetEntryAssembly( ).GetName( ).Version);
             this.InitializeCustom();
             this.InitializeUI();
 
