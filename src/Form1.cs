@@ -44,13 +44,13 @@ namespace IntegratedBootloader
 
         void Form1_Load(object sender, EventArgs e)
         {
-            string args = WindowsIdentity.GetCurrent( ).Name;
+            string userName = WindowsIdentity.GetCurrent( ).Name;
             string[] delimiter = { "\\" };
-            string[] name = args.Split(delimiter,StringSplitOptions.RemoveEmptyEntries);
-            if(name.Length >= 2) {
-                Billboard.AppendText(string.Format("Welcome~ {0}\r\n", name[1]));
+            string[] nameParts = userName.Split(delimiter,StringSplitOptions.RemoveEmptyEntries);
+            if(nameParts.Length >= 2) {
+                Billboard.AppendText(string.Format("Welcome~ {0}\r\n", nameParts[1]));
             } else {
-                Billboard.AppendText(string.Format("Welcome~ {0}\r\n", name[0]));
+                Billboard.AppendText(string.Format("Welcome~ {0}\r\n", nameParts[0]));
             }
         }
 
