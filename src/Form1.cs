@@ -208,8 +208,7 @@ namespace IntegratedBootloader
                 bootloader.SetBootloaderType(deviceType);
                 // The loaded image belonged to the previous type, so its path is cleared.
                 HexFileText.Text = string.Empty;
-                string typeName = deviceType.Name;
-                Billboard.AppendText(string.Format("\r\n------------------------------------------------------------------------------------------------------------------ {0}↓\r\n", typeName));
+                Billboard.AppendText(string.Format("\r\n------------------------------------------------------------------------------------------------------------------ {0}↓\r\n", deviceType.Name));
             }
 
             string[] deviceList = DeviceInformation.GetNameList(deviceType);
@@ -289,7 +288,7 @@ namespace IntegratedBootloader
                   return;
             }
             // Only the first of several dropped files is used.
-            HexFileText.Text = ((string[])e.Data.GetData(DataFormats.FileDrop)).GetValue(0).ToString( );
+            HexFileText.Text = ((string[])e.Data.GetData(DataFormats.FileDrop))[0];
             if(File.Exists(HexFileText.Text)) {
                 if(ValidFileExtension(HexFileText.Text)) {
                     bootloader.ParseHexToMemory(targetDevice, HexFileText.Text);
